@@ -20,6 +20,11 @@ namespace JalneLin
         ContentManager content;
         Texture2D backgroundTexture;
 
+        /// <summary>
+        /// The image shown; a screen built on this one sets its own.
+        /// </summary>
+        protected string textureName = "textures/messier";
+
         public CharlesMessier()
         {
             TransitionOnTime = TimeSpan.FromSeconds(0.0);
@@ -35,7 +40,7 @@ namespace JalneLin
                 content = new ContentManager(ScreenManager.Game.Services, "Content");
             }
 
-            backgroundTexture = content.Load<Texture2D>("textures/messier");
+            backgroundTexture = content.Load<Texture2D>(textureName);
         }
 
         public override void UnloadContent()

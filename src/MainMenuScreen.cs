@@ -115,7 +115,7 @@ namespace JalneLin
             foreach (GameScreen screen in ScreenManager.GetScreens())
                 screen.ExitScreen();
 
-            JalneLin.mySpace.Location = SpaceLocation.North;
+            JalneLin.mySpace.Location = SpaceLocation.Northern;
 
             // Screens are added in pairs, Help first and HelpScreen second; Credits, Messier and
             // Buy follow the same pattern.
@@ -135,7 +135,7 @@ namespace JalneLin
             foreach (GameScreen screen in ScreenManager.GetScreens())
                 screen.ExitScreen();
 
-            JalneLin.mySpace.Location = SpaceLocation.North;
+            JalneLin.mySpace.Location = SpaceLocation.Northern;
 
             ScreenManager.AddScreen(new Help(), e.PlayerIndex);
             ScreenManager.AddScreen(new HelpScreen(), e.PlayerIndex);

@@ -23,6 +23,11 @@ namespace JalneLin
 
         ContentManager content;
         Texture2D backgroundTexture;
+
+        /// <summary>
+        /// The image shown; a screen built on this one sets its own.
+        /// </summary>
+        protected string textureName = "textures/pressstart";
         
         #endregion
 
@@ -45,7 +50,7 @@ namespace JalneLin
             if (content == null)
                 content = new ContentManager(ScreenManager.Game.Services, "Content");
 
-            backgroundTexture = content.Load<Texture2D>("textures/pressstart"); 
+            backgroundTexture = content.Load<Texture2D>(textureName); 
         }
 
         public override void UnloadContent()

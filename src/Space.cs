@@ -7,7 +7,6 @@ using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
-using Microsoft.Xna.Framework.Media;
 using Microsoft.Xna.Framework.Storage;
 
 namespace JalneLin
@@ -809,6 +808,15 @@ namespace JalneLin
 
         public void DrawMoon(float playerRA, float playerDec, float moonRA, float moonDec)
         {
+            //Placed on the sky as the Messier labels are, drawn when in front of the viewer
+            float lRadian = moonRA + CurentRA;
+            float iRadian = moonDec + CurentDec;
+
+            Vector3 world = Vector3.Transform(new Vector3(0, 0, 100), Matrix.CreateRotationX(iRadian) * Matrix.CreateRotationY(lRadian) * Matrix.CreateRotationX(MathHelper.ToRadians(latitude)));
+            Vector3 drawPoint = JalneLin.Device.Viewport.Project(world, JalneLin.Projection, JalneLin.View, Matrix.Identity);
+
+            if (drawPoint.Z <= 1.0f)
+                JalneLin.DrawMoon(new Vector2(drawPoint.X, drawPoint.Y), 1f, 1f);
         }
 
         //Both functions are used for determining whether user is facing the object or not
