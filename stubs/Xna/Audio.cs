@@ -6,15 +6,15 @@ using Microsoft.Xna.Framework.Storage;
 
 namespace Microsoft.Xna.Framework.Audio
 {
-    public enum AudioStopOptions { AsAuthored, Immediate }
+    public enum AudioStopOptions { Immediate }
 
     public class AudioEmitter { }
     public class AudioListener { }
 
     public struct AudioCategory
     {
-        public float Volume { get; private set; }
-        public void SetVolume(float volume) { Volume = volume; }
+        float volume;
+        public void SetVolume(float volume) { this.volume = volume; }
     }
 
     public class AudioEngine

@@ -38,7 +38,6 @@ namespace Microsoft.Xna.Framework
         public GraphicsDevice GraphicsDevice { get { return Game.GraphicsDevice; } }
         public override void Initialize() { LoadContent(); }
         protected virtual void LoadContent() { }
-        protected virtual void UnloadContent() { }
         public virtual void Draw(GameTime gameTime) { }
     }
 

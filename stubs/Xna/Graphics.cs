@@ -5,16 +5,16 @@ using System.Collections.Generic;
 
 namespace Microsoft.Xna.Framework.Graphics
 {
-    public enum PrimitiveType { PointList, LineList, LineStrip, TriangleList, TriangleStrip, TriangleFan }
-    public enum SpriteBlendMode { None, AlphaBlend, Additive }
-    public enum SpriteEffects { None, FlipHorizontally, FlipVertically }
-    public enum Blend { Zero, One, SourceAlpha, InverseSourceAlpha }
-    public enum BlendFunction { Add, Subtract }
-    public enum CompareFunction { Always, Greater }
-    public enum BufferUsage { None, WriteOnly }
-    public enum VertexElementFormat { Vector2, Vector3, Color }
+    public enum PrimitiveType { PointList, LineList, TriangleList, TriangleStrip }
+    public enum SpriteBlendMode { AlphaBlend }
+    public enum SpriteEffects { None }
+    public enum Blend { SourceAlpha, InverseSourceAlpha }
+    public enum BlendFunction { Add }
+    public enum CompareFunction { Greater }
+    public enum BufferUsage { WriteOnly }
+    public enum VertexElementFormat { Vector3, Color }
     public enum VertexElementMethod { Default }
-    public enum VertexElementUsage { Position, Color, Normal, TextureCoordinate }
+    public enum VertexElementUsage { Position, Color, Normal }
 
     public struct Viewport
     {

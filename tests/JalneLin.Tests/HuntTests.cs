@@ -61,8 +61,6 @@ namespace JalneLin.Tests
 
             IEnumerable<string> Script(Play play)
             {
-                foreach (string line in Play.ToMainMenu())
-                    yield return line;
                 foreach (string line in Play.ToGame(0))
                     yield return line;
                 yield return "X";
@@ -108,8 +106,6 @@ namespace JalneLin.Tests
 
             IEnumerable<string> Script(Play play)
             {
-                foreach (string line in Play.ToMainMenu())
-                    yield return line;
                 foreach (string line in Play.ToGame(0))
                     yield return line;
 
@@ -156,8 +152,6 @@ namespace JalneLin.Tests
 
             IEnumerable<string> Script(Play play)
             {
-                foreach (string line in Play.ToMainMenu())
-                    yield return line;
                 foreach (string line in Play.ToGame(1))
                     yield return line;
                 string sky = Play.Last(play.Printed());
@@ -188,8 +182,6 @@ namespace JalneLin.Tests
 
             IEnumerable<string> Script(Play play)
             {
-                foreach (string line in Play.ToMainMenu())
-                    yield return line;
                 foreach (string line in Play.ToGame(0))
                     yield return line;
                 Assert.Contains("sound NightAmbienceSimple_01", play.Printed());

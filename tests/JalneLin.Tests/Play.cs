@@ -88,10 +88,12 @@ namespace JalneLin.Tests
             yield return "";
         }
 
-        /// <summary>From the main menu into Hunt (entry 0) or Explore (1), past the help image and the
+        /// <summary>From the start into Hunt (entry 0) or Explore (1), past the help image and the
         /// second in which the game takes no input.</summary>
         public static IEnumerable<string> ToGame(int entry)
         {
+            foreach (string line in ToMainMenu())
+                yield return line;
             foreach (string line in Choose(entry))
                 yield return line;
             yield return "A";

@@ -195,8 +195,6 @@ namespace JalneLin.Tests
 
             IEnumerable<string> Script(Play play)
             {
-                foreach (string line in Play.ToMainMenu())
-                    yield return line;
                 foreach (string line in Play.ToGame(0))
                     yield return line;
                 play.Printed();

@@ -14,8 +14,6 @@ namespace JalneLin.Tests
 
             IEnumerable<string> Script(Play play)
             {
-                foreach (string line in Play.ToMainMenu())
-                    yield return line;
                 foreach (string line in Play.ToGame(0))
                     yield return line;
                 foreach (string line in Play.AimAt("M31"))
