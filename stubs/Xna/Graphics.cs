@@ -79,9 +79,7 @@ namespace Microsoft.Xna.Framework.Graphics
 
     public struct VertexPositionColor
     {
-        public Vector3 Position;
-        public Color Color;
-        public VertexPositionColor(Vector3 position, Color color) { Position = position; Color = color; }
+        public VertexPositionColor(Vector3 position, Color color) { }
         public static readonly VertexElement[] VertexElements = new VertexElement[2];
     }
 
@@ -226,10 +224,9 @@ namespace Microsoft.Xna.Framework.Graphics
 
     public class Model
     {
-        internal string asset;
         public ModelMesh[] Meshes { get; private set; }
         public List<Matrix> Bones { get; } = new List<Matrix> { Matrix.Identity };
-        internal Model(string asset) { this.asset = asset; Meshes = new[] { new ModelMesh(asset) }; }
+        internal Model(string asset) { Meshes = new[] { new ModelMesh(asset) }; }
         public void CopyAbsoluteBoneTransformsTo(Matrix[] transforms) { Bones.CopyTo(transforms, 0); }
     }
 }
