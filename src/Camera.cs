@@ -189,25 +189,25 @@ namespace JalneLin
                 {
                     // Yaw changes by stick X × 2 × seconds, negated so that pushing right lowers
                     // yaw; X = 1 for 0.016 s gives -0.032 rad. The two sign branches do the same
-                    // arithmetic.
-                    cameraYaw -= JalneLin.Input.GamePads[playerIndex].ThumbSticks.Right.X * spinRate * timeDelta;
+                    // arithmetic; an arrow key counts as the stick pushed fully.
+                    cameraYaw -= (JalneLin.Input.KeyboardState.IsKeyDown(Keys.Left) ? -1 : JalneLin.Input.GamePads[playerIndex].ThumbSticks.Right.X) * spinRate * timeDelta;
                 }
 
                 if ((JalneLin.Input.KeyboardState.IsKeyDown(Keys.Right)) || JalneLin.Input.GamePads[playerIndex].ThumbSticks.Right.X > 0)
                 {
-                    cameraYaw -= JalneLin.Input.GamePads[playerIndex].ThumbSticks.Right.X * spinRate * timeDelta;
+                    cameraYaw -= (JalneLin.Input.KeyboardState.IsKeyDown(Keys.Right) ? 1 : JalneLin.Input.GamePads[playerIndex].ThumbSticks.Right.X) * spinRate * timeDelta;
                 }
 
                 //pitch rotations
                 if ((JalneLin.Input.KeyboardState.IsKeyDown(Keys.Down)) || JalneLin.Input.GamePads[playerIndex].ThumbSticks.Right.Y < 0)
                 {
                     // The same pitch step as yaw, multiplied by JalneLin.InvertY.
-                    cameraPitch += JalneLin.Input.GamePads[playerIndex].ThumbSticks.Right.Y * spinRate * timeDelta * JalneLin.InvertY;
+                    cameraPitch += (JalneLin.Input.KeyboardState.IsKeyDown(Keys.Down) ? -1 : JalneLin.Input.GamePads[playerIndex].ThumbSticks.Right.Y) * spinRate * timeDelta * JalneLin.InvertY;
                 }
 
                 if ((JalneLin.Input.KeyboardState.IsKeyDown(Keys.Up)) || JalneLin.Input.GamePads[playerIndex].ThumbSticks.Right.Y > 0)
                 {
-                    cameraPitch += JalneLin.Input.GamePads[playerIndex].ThumbSticks.Right.Y * spinRate * timeDelta * JalneLin.InvertY;
+                    cameraPitch += (JalneLin.Input.KeyboardState.IsKeyDown(Keys.Up) ? 1 : JalneLin.Input.GamePads[playerIndex].ThumbSticks.Right.Y) * spinRate * timeDelta * JalneLin.InvertY;
                 }
                 
                 //fine rotation with the left stick

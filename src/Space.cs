@@ -65,9 +65,9 @@ namespace JalneLin
         int numConstellations = 0;
         VertexDeclaration vertexDeclarationConstellations;
         List<string> constellationNames = new List<string>();
-        int startPosConstellation = 0;
+        int startPosConstellation = -1;
         int endPosConstellation = 0;
-        int startPosConstellationHelp = 0;
+        int startPosConstellationHelp = -1;
         int endPosConstellationHelp = 0;
 
         public float helpRA = 0f;
@@ -147,13 +147,13 @@ namespace JalneLin
             if (DisplaySingleConstellation)
             {
                 int i = 0;
-                startPosConstellation = 0;
-                endPosConstellation = 0;
+                startPosConstellation = -1;
+                endPosConstellation = -1;
                 foreach (string informationString in constellationNames)
                 {
                     if (informationString == CurrentConstellation)
                     {
-                        if (startPosConstellation == 0)
+                        if (startPosConstellation == -1)
                         {
                             startPosConstellation = i;
                             endPosConstellation = i;
@@ -172,13 +172,13 @@ namespace JalneLin
             if (ConstellationHelp.Length > 0)
             {
                 int i = 0;
-                startPosConstellationHelp = 0;
-                endPosConstellationHelp = 0;
+                startPosConstellationHelp = -1;
+                endPosConstellationHelp = -1;
                 foreach (string informationString in constellationNames)
                 {
                     if (informationString == ConstellationHelp)
                     {
-                        if (startPosConstellationHelp == 0)
+                        if (startPosConstellationHelp == -1)
                         {
                             startPosConstellationHelp = i;
                             endPosConstellationHelp = i;
@@ -199,7 +199,7 @@ namespace JalneLin
             JalneLin.Device.RenderState.AlphaBlendEnable = false;
             if (renderConstellations)
                 DrawConstellations();
-            if (ConstellationHelp.Length > 0)
+            if (ConstellationHelp.Length > 0 && startPosConstellationHelp >= 0)
                 DrawConstellationHelp();
             JalneLin.Device.RenderState.AlphaBlendEnable = true;
             if (renderMilkyway)
@@ -549,7 +549,7 @@ namespace JalneLin
             {
                 pass.Begin();
                 JalneLin.Device.VertexDeclaration = vertexDeclarationConstellations;
-                if (DisplaySingleConstellation && startPosConstellation > 0)
+                if (DisplaySingleConstellation && startPosConstellation >= 0)
                     JalneLin.Device.DrawUserPrimitives<VertexPositionColor>(PrimitiveType.LineList, constellationPosList, startPosConstellation * 2, endPosConstellation - startPosConstellation + 1);
                 else if (!DisplaySingleConstellation)
                     JalneLin.Device.DrawUserPrimitives<VertexPositionColor>(PrimitiveType.LineList, constellationPosList, 0, numConstellations);
@@ -653,13 +653,13 @@ namespace JalneLin
                 String SizeDiameter = splited[4];
                 String SpriteFileName = splited[5];
 
-                double qqradius = Convert.ToDouble(RotationAngle);
+                double qqradius = Convert.ToDouble(RotationAngle, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
 
-                double qqrotationangle = Convert.ToDouble(SizeDiameter);
-                double qqmagnitudes = Convert.ToDouble(Mag);
+                double qqrotationangle = Convert.ToDouble(SizeDiameter, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
+                double qqmagnitudes = Convert.ToDouble(Mag, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
 
-                float messierRA = (float)Convert.ToDouble(MessierRA);
-                float messierDec = (float)Convert.ToDouble(MessierDec);
+                float messierRA = (float)Convert.ToDouble(MessierRA, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
+                float messierDec = (float)Convert.ToDouble(MessierDec, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
 
                 float lRadian = MathHelper.ToRadians(messierRA);
                 float iRadian = -MathHelper.ToRadians(messierDec);
@@ -843,11 +843,11 @@ namespace JalneLin
         {
             foreach (MessierInfo messier in JalneLin.Messier)
             {
-                float messierra = messier.RA;
-                float messiedec = messier.Dec;
+                float messierra = MathHelper.ToDegrees(messier.RA);
+                float messiedec = MathHelper.ToDegrees(messier.Dec);
                 float degrees = 2f;
 
-                if (Math.Abs(ra - messierra) <= degrees && Math.Abs(dec - messiedec) <= degrees)
+                if (Math.Abs(ra - messierra) <= degrees && Math.Abs(dec + messiedec) <= degrees)
                     return messier.Abbrev;
             }
 

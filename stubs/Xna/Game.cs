@@ -104,12 +104,17 @@ namespace Microsoft.Xna.Framework
         static GamePadState Controls(string[] words, int first)
         {
             GamePadState state = new GamePadState { IsConnected = true };
+            Keyboard.Held = new KeyboardState();
             for (int i = first; i < words.Length; i++)
             {
                 string[] pair = words[i].Split('=');
                 if (pair.Length == 1)
                 {
-                    state.held |= (Buttons)Enum.Parse(typeof(Buttons), pair[0], true);
+                    Keys key;
+                    if (Enum.TryParse(pair[0], true, out key))
+                        Keyboard.Held.held |= 1 << (int)key;
+                    else
+                        state.held |= (Buttons)Enum.Parse(typeof(Buttons), pair[0], true);
                     continue;
                 }
                 float[] v = Array.ConvertAll(pair[1].Split(','), s => float.Parse(s, CultureInfo.InvariantCulture));

@@ -1,5 +1,6 @@
 // Stands in for XNA Framework 3.1's input (no part of the game): controller one holds what the
-// current line of standard input names; players two to four are disconnected; no key is down.
+// current line of standard input names; players two to four are disconnected; the arrow keys
+// that it names are down.
 using System;
 
 namespace Microsoft.Xna.Framework.Input
@@ -66,11 +67,13 @@ namespace Microsoft.Xna.Framework.Input
 
     public struct KeyboardState
     {
-        public bool IsKeyDown(Keys key) { return false; }
+        internal int held;
+        public bool IsKeyDown(Keys key) { return (held & (1 << (int)key)) != 0; }
     }
 
     public static class Keyboard
     {
-        public static KeyboardState GetState() { return new KeyboardState(); }
+        internal static KeyboardState Held;
+        public static KeyboardState GetState() { return Held; }
     }
 }

@@ -1,6 +1,8 @@
 // Hunt and Explore through the game as it is joined: the view is turned with the sticks onto the
 // catalogue's objects.
+using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Microsoft.Xna.Framework;
 using Xunit;
 
@@ -132,6 +134,17 @@ namespace JalneLin.Tests
                 yield return "";
                 Assert.DoesNotContain("LineList", Play.Last(play.Printed()));
 
+                // The arrow keys turn the view as the right stick pushed fully does.
+                float yaw = JalneLin.Camera.cameraYaw, pitch = JalneLin.Camera.cameraPitch;
+                yield return "10 Left Up";
+                yield return "";
+                Assert.Equal(0.32, Math.IEEERemainder(JalneLin.Camera.cameraYaw - yaw, MathHelper.TwoPi), 3);
+                Assert.Equal(pitch + 0.32f * JalneLin.InvertY, JalneLin.Camera.cameraPitch, 3);
+                yield return "10 Right Down";
+                yield return "";
+                Assert.Equal(0, Math.IEEERemainder(JalneLin.Camera.cameraYaw - yaw, MathHelper.TwoPi), 3);
+                Assert.Equal(pitch, JalneLin.Camera.cameraPitch, 3);
+
                 yield return "10 DPadUp";
                 Assert.Equal(86f, JalneLin.Camera.FOV, 3);
                 yield return "10 DPadDown";
@@ -142,6 +155,32 @@ namespace JalneLin.Tests
                 Assert.Equal(sky + 0.1f, JalneLin.mySpace.CurentRA, 3);
                 yield return "10 RightTrigger=0.5";
                 Assert.Equal(sky + 0.05f, JalneLin.mySpace.CurentRA, 3);
+            }
+        }
+
+        [Fact]
+        public void HuntReadsTheCatalogueAlikeWhereTheCultureWritesDecimalCommas()
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Play.Run(Script);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+
+            IEnumerable<string> Script(Play play)
+            {
+                foreach (string line in Play.ToGame(0))
+                    yield return line;
+                // M31 where Messier.dat places it, in degrees.
+                foreach (string line in Play.Aim(10.675f, 41.267f))
+                    yield return line;
+                yield return "A";
+                Assert.Contains("text \"Score 1/110\"", play.Printed());
             }
         }
 
