@@ -219,9 +219,7 @@ namespace JalneLin
 
             this.vertexDeclarationStars = new VertexDeclaration(JalneLin.Device, StarVertex.VertexElementsStars);
 
-            int sz = 28 * particles.Length;
-
-            vertexBuffer = new VertexBuffer(JalneLin.Device, sz, BufferUsage.WriteOnly);
+            vertexBuffer = new VertexBuffer(JalneLin.Device, StarVertex.SizeInBytes * particles.Length, BufferUsage.WriteOnly);
 
             vertexBuffer.SetData(particles);
         }
@@ -241,7 +239,7 @@ namespace JalneLin
             JalneLin.Device.RenderState.ReferenceAlpha = 0;
             JalneLin.Device.RenderState.DepthBufferEnable = true;
             JalneLin.Device.RenderState.DepthBufferWriteEnable = false;
-            JalneLin.Device.Vertices[0].SetSource(vertexBuffer, 0, 28);
+            JalneLin.Device.Vertices[0].SetSource(vertexBuffer, 0, StarVertex.SizeInBytes);
             JalneLin.Device.VertexDeclaration = vertexDeclarationStars;
 
             myShader.myCurrentTime += (float)gameTime.ElapsedGameTime.TotalSeconds;
@@ -272,7 +270,7 @@ namespace JalneLin
             float ra, dec;
             int color;
             int magnitude;
-            Vector3 lArg = new Vector3(0, 0, domeRadius);
+            Vector3 posInitial = new Vector3(0, 0, domeRadius);
             Vector3 resultvector;
             if (particles == null)
                 particles = new StarVertex[numStars];
@@ -283,8 +281,8 @@ namespace JalneLin
             if (file == null)
                 return false;
             
-            byte[] m_Sky = new byte[file.Length];
-            file.Read(m_Sky, 0, (int)file.Length);
+            byte[] skyBytes = new byte[file.Length];
+            file.Read(skyBytes, 0, (int)file.Length);
             file.Close();
             file = null;
 
@@ -309,28 +307,28 @@ namespace JalneLin
                     {
                         //Every 6 bytes represents a star
                         //Six bytes of 15 mean we move on to a different quadrant
-                        if (m_Sky[starCount] == 15 && m_Sky[starCount + 1] == 15 && m_Sky[starCount + 2] == 15 &&
-                            m_Sky[starCount + 3] == 15 && m_Sky[starCount + 4] == 15 && m_Sky[starCount + 5] == 15)
+                        if (skyBytes[starCount] == 15 && skyBytes[starCount + 1] == 15 && skyBytes[starCount + 2] == 15 &&
+                            skyBytes[starCount + 3] == 15 && skyBytes[starCount + 4] == 15 && skyBytes[starCount + 5] == 15)
                         {
                             starCount += 6;
                             break;
                         }
 
                         //Calculate ra according to quadrant - 10, 20, 30, 40 etc
-                        ra = m_Sky[starCount] + ((long)m_Sky[starCount + 1] * 16);
+                        ra = skyBytes[starCount] + ((long)skyBytes[starCount + 1] * 16);
                         ra = b * 15 + ra * 15 / 255f;
                         ra = MathHelper.ToRadians(ra);
 
                         //Calc dec
-                        dec = m_Sky[starCount + 2] + ((long)m_Sky[starCount + 3] * 16);
+                        dec = skyBytes[starCount + 2] + ((long)skyBytes[starCount + 3] * 16);
                         dec = (float)dec2 + (dec / 25.5f);
                         if (dec == -90)
                             dec = -90;
                         dec = MathHelper.ToRadians(dec);
 
                         //Get color and magnitude
-                        color = m_Sky[starCount + 5];
-                        magnitude = m_Sky[starCount + 4];
+                        color = skyBytes[starCount + 5];
+                        magnitude = skyBytes[starCount + 4];
 
                         //Arcturus attempt
                         if (ra > 1.45f && ra < 1.47f && dec < 0 && dec > -1 && magnitude < 4)
@@ -340,7 +338,7 @@ namespace JalneLin
                         }
 
                         Matrix rotate = Matrix.CreateRotationX(-dec) * Matrix.CreateRotationY(ra);
-                        Vector3.Transform(ref lArg, ref rotate, out resultvector);
+                        Vector3.Transform(ref posInitial, ref rotate, out resultvector);
 
                         particles[stars_array_count].Position = resultvector;
 
@@ -358,62 +356,62 @@ namespace JalneLin
             }
 
             //We're done with this array
-            m_Sky = null;
+            skyBytes = null;
             return true;
         }
         
-        private Color GetColor(int color, byte Quadrant)
+        private Color GetColor(int color, byte alpha)
         {
             Color myColor;
             switch (color)
             {
                 case 0:
-                    myColor = new Color(155, 178, 255, Quadrant);
+                    myColor = new Color(155, 178, 255, alpha);
                     break;
                 case 1:
-                    myColor = new Color(170, 191, 255, Quadrant);
+                    myColor = new Color(170, 191, 255, alpha);
                     break;
                 case 2:
-                    myColor = new Color(196, 210, 255, Quadrant);
+                    myColor = new Color(196, 210, 255, alpha);
                     break;
                 case 3:
-                    myColor = new Color(218, 226, 255, Quadrant);
+                    myColor = new Color(218, 226, 255, alpha);
                     break;
                 case 4:
-                    myColor = new Color(233, 236, 255, Quadrant);
+                    myColor = new Color(233, 236, 255, alpha);
                     break;
                 case 5:
-                    myColor = new Color(248, 246, 255, Quadrant);
+                    myColor = new Color(248, 246, 255, alpha);
                     break;
                 case 6:
-                    myColor = new Color(255, 247, 245, Quadrant);
+                    myColor = new Color(255, 247, 245, alpha);
                     break;
                 case 7:
-                    myColor = new Color(255, 241, 229, Quadrant);
+                    myColor = new Color(255, 241, 229, alpha);
                     break;
                 case 8:
-                    myColor = new Color(255, 235, 214, Quadrant);
+                    myColor = new Color(255, 235, 214, alpha);
                     break;
                 case 9:
-                    myColor = new Color(255, 229, 198, Quadrant);
+                    myColor = new Color(255, 229, 198, alpha);
                     break;
                 case 10:
-                    myColor = new Color(255, 223, 184, Quadrant);
+                    myColor = new Color(255, 223, 184, alpha);
                     break;
                 case 11:
-                    myColor = new Color(255, 218, 173, Quadrant);
+                    myColor = new Color(255, 218, 173, alpha);
                     break;
                 case 12:
-                    myColor = new Color(255, 210, 156, Quadrant);
+                    myColor = new Color(255, 210, 156, alpha);
                     break;
                 case 13:
-                    myColor = new Color(255, 200, 133, Quadrant);
+                    myColor = new Color(255, 200, 133, alpha);
                     break;
                 case 14:
-                    myColor = new Color(255, 149, 35, Quadrant);
+                    myColor = new Color(255, 149, 35, alpha);
                     break;
                 default:
-                    myColor = new Color(255, 82, 0, Quadrant);
+                    myColor = new Color(255, 82, 0, alpha);
                     break;
             }
 
@@ -457,12 +455,12 @@ namespace JalneLin
 
             milkyway.CopyAbsoluteBoneTransformsTo(transforms);
 
-            float fiftyfactor = 0;
+            float zoomFactor = 0;
 
             if (JalneLin.Camera.FOV > 40f)
-                fiftyfactor = 0f;
+                zoomFactor = 0f;
             else
-                fiftyfactor = (40f - JalneLin.Camera.FOV) / 40f;
+                zoomFactor = (40f - JalneLin.Camera.FOV) / 40f;
 
             foreach (ModelMesh mesh in milkyway.Meshes)
             {
@@ -473,7 +471,7 @@ namespace JalneLin
                     currentEffect.Parameters["View"].SetValue(JalneLin.View);
                     currentEffect.Parameters["Projection"].SetValue(JalneLin.Projection);
                     currentEffect.Parameters["Ambient"].SetValue(.1f);
-                    currentEffect.Parameters["MilkywayTransperency"].SetValue(transparency * (1f - fiftyfactor));
+                    currentEffect.Parameters["MilkywayTransperency"].SetValue(transparency * (1f - zoomFactor));
                     currentEffect.Parameters["Texture"].SetValue(milkywayTexture);
                 }
                 mesh.Draw();
@@ -602,12 +600,12 @@ namespace JalneLin
 
             foreach (ConstellationInfo constellationInfo in JalneLin.Constellations)
             {
-                float solidhit = MathHelper.TwoPi * constellationInfo.RAMid / 360.0f + CurentRA;
-                float solidhit2 = MathHelper.TwoPi * constellationInfo.DecMid / 360.0f + CurentDec;
+                float lRadian = MathHelper.TwoPi * constellationInfo.RAMid / 360.0f + CurentRA;
+                float iRadian = MathHelper.TwoPi * constellationInfo.DecMid / 360.0f + CurentDec;
 
                 hit = Vector3.Transform(new Vector3(0, 0, 100),
-                    Matrix.CreateRotationX(-solidhit2) *
-                    Matrix.CreateRotationY(solidhit) *
+                    Matrix.CreateRotationX(-iRadian) *
+                    Matrix.CreateRotationY(lRadian) *
                     Matrix.CreateRotationX(MathHelper.ToRadians(latitude)));
 
                 Vector3 drawPoint = JalneLin.Device.Viewport.Project(hit, JalneLin.Projection, JalneLin.View, Matrix.Identity);
@@ -653,10 +651,10 @@ namespace JalneLin
                 String SizeDiameter = splited[4];
                 String SpriteFileName = splited[5];
 
-                double qqradius = Convert.ToDouble(RotationAngle, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
+                double rotationAngle = Convert.ToDouble(RotationAngle, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
 
-                double qqrotationangle = Convert.ToDouble(SizeDiameter, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
-                double qqmagnitudes = Convert.ToDouble(Mag, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
+                double sizeDiameter = Convert.ToDouble(SizeDiameter, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
+                double magnitude = Convert.ToDouble(Mag, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
 
                 float messierRA = (float)Convert.ToDouble(MessierRA, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
                 float messierDec = (float)Convert.ToDouble(MessierDec, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
@@ -664,11 +662,11 @@ namespace JalneLin
                 float lRadian = MathHelper.ToRadians(messierRA);
                 float iRadian = -MathHelper.ToRadians(messierDec);
 
-                Matrix rot = Matrix.CreateRotationZ(MathHelper.ToRadians((float)qqradius)) *
+                Matrix rot = Matrix.CreateRotationZ(MathHelper.ToRadians((float)rotationAngle)) *
                     Matrix.CreateRotationX(-iRadian) *
                     Matrix.CreateRotationY(lRadian - MathHelper.Pi);
 
-                float angle = MathHelper.ToRadians((float)qqrotationangle / 35);
+                float angle = MathHelper.ToRadians((float)sizeDiameter / 35);
 
                 float resizefactor = (float) Math.Tan(angle / 4) * domeRadius;
 
@@ -721,7 +719,7 @@ namespace JalneLin
 
                 messierTextures[count] = JalneLin.ContentMgr.Load<Texture2D>(messierFileName);
 
-                magnitudes[count] = (float)qqmagnitudes;
+                magnitudes[count] = (float)magnitude;
 
                 MessierInfo messierInfo = new MessierInfo();
                 messierInfo.Title = GetMessierName(SpriteFileName);
