@@ -141,7 +141,7 @@ namespace JalneLin
             scaleWidth = JalneLin.Device.Viewport.Width / 1920f;
 
             System.Random rand = new Random();
-            JalneLin.moonRA = (float)rand.NextDouble() * 2 * (float)System.Math.PI; ;
+            JalneLin.moonRA = (float)rand.NextDouble() * 2 * (float)System.Math.PI;
 
             JalneLin.SetMusicVolume(0.25f);
             JalneLin.PlayNight();
@@ -299,7 +299,7 @@ namespace JalneLin
                             {
                                 if (JalneLin.Camera.cameraPitch > 0f)
                                 {
-                                    string Test = JalneLin.mySpace.FindMessier((float)currentRA, (float)currentDec, JalneLin.Messier[findConstellation].Abbrev);
+                                    string Test = JalneLin.mySpace.FindMessier(currentRA, currentDec, JalneLin.Messier[findConstellation].Abbrev);
 
                                     if (Test == JalneLin.Messier[findConstellation].Abbrev)
                                     {
@@ -635,17 +635,16 @@ namespace JalneLin
 
         private void UpdateGameLogic(GameTime gameTime)
         {
-            float pitch = JalneLin.Camera.cameraYaw;
-            float yaw = JalneLin.Camera.cameraPitch;
+            float yaw = JalneLin.Camera.cameraYaw;
+            float pitch = JalneLin.Camera.cameraPitch;
 
             float earthOffset = JalneLin.mySpace.CurentRA;
-            float earthRotationY = JalneLin.mySpace.CurentDec;
 
             // current RA will need to be adjusted for earth orientation.
-            currentRA = pitch - earthOffset;
-            currentDec = yaw;
+            currentRA = yaw - earthOffset;
+            currentDec = pitch;
 
-            Matrix yprMatrix = Matrix.CreateFromYawPitchRoll(pitch, currentDec, 0);
+            Matrix yprMatrix = Matrix.CreateFromYawPitchRoll(yaw, currentDec, 0);
             Matrix tempMatrix = Matrix.CreateRotationX(MathHelper.ToRadians(-JalneLin.mySpace.latitude));
 
             yprMatrix = yprMatrix * tempMatrix;
@@ -701,9 +700,9 @@ namespace JalneLin
             else if (X < 0)
             {
                 if (Y > 0) //3
-                    return ((float)Math.Atan(Y / X) + 3.14159265f);
+                    return ((float)Math.Atan(Y / X) + MathHelper.Pi);
                 else
-                    return ((float)Math.Atan(Y / X) - 3.14159265f);
+                    return ((float)Math.Atan(Y / X) - MathHelper.Pi);
             }
 
             return 0;
@@ -921,10 +920,10 @@ namespace JalneLin
                 return;
             }
             
-            Vector2 CameraLocation = new Vector2((float) currentRA, (float) MathHelper.ToDegrees(currentDec));
+            Vector2 CameraLocation = new Vector2(currentRA, MathHelper.ToDegrees(currentDec));
 
-            Vector2 ConstellationLocation = new Vector2((float)(MathHelper.ToDegrees(JalneLin.Messier[findConstellation].RA)),
-                -(float)MathHelper.ToDegrees(JalneLin.Messier[findConstellation].Dec));
+            Vector2 ConstellationLocation = new Vector2(MathHelper.ToDegrees(JalneLin.Messier[findConstellation].RA),
+                -MathHelper.ToDegrees(JalneLin.Messier[findConstellation].Dec));
 
             // Take care of the discontinuity from 360-0 degrees.
             if (CameraLocation.X > 300 && ConstellationLocation.X < 100)
