@@ -80,7 +80,7 @@ namespace JalneLin
         {
             // All three matrices start as identity; UpdateFOV then replaces Projection and View.
             JalneLin.View = Matrix.Identity;
-            JalneLin.InvertView = Matrix.Invert(Matrix.Invert(Matrix.Identity));
+            JalneLin.InvertView = Matrix.Identity;
             JalneLin.Projection = Matrix.Identity;
             UpdateFOV();
         }

@@ -327,8 +327,6 @@ namespace JalneLin
         }
         public static void DrawText(string message, Vector2 pos, float alpha)
         {
-            Viewport viewport = Device.Viewport;
-            Rectangle sourceRect = new Rectangle((int)(0.49 * viewport.Width), (int)(0.49 * viewport.Height), (int)(0.01 * viewport.Width), (int)(0.01 * viewport.Width));
             byte alphaVal = Convert.ToByte(alpha * 255);
             spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
             spriteBatch.DrawString(gameFont, message, pos, new Color((byte)0, (byte)120, (byte)100, alphaVal));
@@ -336,8 +334,6 @@ namespace JalneLin
         }
         public static void DrawText(string message, Vector2 pos, float alpha, float scale)
         {
-            Viewport viewport = Device.Viewport;
-            Rectangle sourceRect = new Rectangle((int)(0.49 * viewport.Width), (int)(0.49 * viewport.Height), (int)(0.01 * viewport.Width), (int)(0.01 * viewport.Width));
             byte alphaVal = Convert.ToByte(alpha * 255);
             spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
             Vector2 strSize = gameFont.MeasureString(message) * scale/2 ;
@@ -346,8 +342,6 @@ namespace JalneLin
         }
         public static void DrawText2(string message, Vector2 pos, float alpha, float scale)
         {
-            Viewport viewport = Device.Viewport;
-            Rectangle sourceRect = new Rectangle((int)(0.49 * viewport.Width), (int)(0.49 * viewport.Height), (int)(0.01 * viewport.Width), (int)(0.01 * viewport.Width));
             byte alphaVal = Convert.ToByte(alpha * 155);
             spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
             Vector2 strSize = gameFont.MeasureString(message) * scale/2 ;
@@ -364,7 +358,6 @@ namespace JalneLin
             Vector2 origin = new Vector2(256, 256);
             Viewport viewport = Device.Viewport;
             float ratioX = viewport.Width / 1920.0f;
-            Rectangle sourceRect = new Rectangle((int)(0.49 * viewport.Width), (int)(0.49 * viewport.Height), (int)(0.01 * viewport.Width), (int)(0.01 * viewport.Width));
             byte alphaVal = Convert.ToByte(alpha * 255);
             spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
             Rectangle tRect = new Rectangle((int)pos.X, (int)pos.Y, (int)(45*ratioX), (int)(45*ratioX));
@@ -378,8 +371,6 @@ namespace JalneLin
         public static void DrawMeteorite()
         {
             
-            Viewport viewport = Device.Viewport;
-            Rectangle sourceRect = new Rectangle((int)(0.49 * viewport.Width), (int)(0.49 * viewport.Height), (int)(0.01 * viewport.Width), (int)(0.01 * viewport.Width));
             spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
             Rectangle tRect = new Rectangle((int)(meteorPos.X),
                                             (int)(meteorPos.Y),

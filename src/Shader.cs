@@ -36,7 +36,7 @@ namespace JalneLin
 
                 // The path and name are joined as plain strings, so shaders/ plus space loads the
                 // asset shaders/space.
-                myEffect = JalneLin.ContentMgr.Load<Effect>((string)myShaderPath + myShaderName);
+                myEffect = JalneLin.ContentMgr.Load<Effect>(myShaderPath + myShaderName);
 
 
             }

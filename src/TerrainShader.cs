@@ -19,10 +19,9 @@ namespace JalneLin
         public string terrainTexture, terrainDetailTexture, terrainNormalTexture;
 
         /// <summary>
-        /// Identity times a translation is just the translation: the terrain mesh is shifted 2000
-        /// units back on X and Z and 30 units down.
+        /// The terrain mesh is shifted 2000 units back on X and Z and 30 units down.
         /// </summary>
-        public Matrix worldMatrix = Matrix.Identity * Matrix.CreateTranslation(-2000.0f, -30.0f, -2000.0f);
+        public Matrix worldMatrix = Matrix.CreateTranslation(-2000.0f, -30.0f, -2000.0f);
         public Vector3 lightDirection = new Vector3(-0.65f, 0.65f, -0.39f);
 
         public TerrainShader()
